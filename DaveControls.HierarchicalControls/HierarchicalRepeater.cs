@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Web.UI;
 using DaveControls.HierarchicalControls.Data;
 
@@ -17,25 +16,23 @@ namespace DaveControls.HierarchicalControls
     {
         private List<HierarchicalRepeaterItem> _items = new List<HierarchicalRepeaterItem>();
 
-        [Browsable(false), PersistenceMode(PersistenceMode.InnerProperty)]
+        [PersistenceMode(PersistenceMode.InnerProperty)]
         public ITemplate HeaderTemplate { get; set; }
 
-        [Browsable(false), PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(HierarchicalRepeaterItem))]
+        [PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(HierarchicalRepeaterItem))]
         public ITemplate ItemTemplate { get; set; }
 
-        [Browsable(false), PersistenceMode(PersistenceMode.InnerProperty)]
+        [PersistenceMode(PersistenceMode.InnerProperty)]
         public ITemplate FooterTemplate { get; set; }
 
         /// <summary>
         /// The root item, which is not shown: its children are the top level
         /// </summary>
-        [Browsable(false)]
         public HierarchyDataItemBase DataSource { get; set; }
 
         /// <summary>
         /// The items of the top level
         /// </summary>
-        [Browsable(false)]
         public List<HierarchicalRepeaterItem> Items
         {
             get

@@ -54,7 +54,7 @@ namespace DaveControls.HierarchicalControls
             CountChildren(DataSource, childCounts);
             ViewState["ChildCounts"] = childCounts.ToArray();
 
-            CreateItems(childCounts.ToArray(), DataSource);
+            CreateItems((int[])ViewState["ChildCounts"], DataSource);
             ChildControlsCreated = true;
             base.DataBind();
         }

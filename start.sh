@@ -9,6 +9,7 @@ port=${PORT:-8080}
 [ -f src/bin/Samples.dll ] || dotnet build src
 run=$(mktemp -d)
 trap 'kill $(jobs -p) 2>/dev/null; rm -rf "$run"' EXIT
+trap exit INT TERM
 cat > "$run/nginx.conf" <<CONF
 user $(id -un);
 pid $run/nginx.pid;

@@ -60,14 +60,14 @@ namespace Samples
         {
             // Create an instance of the test data. We need to do this into order to get
             // a reference to the original test data, so we can call ReOrderHierarchyData()
-            NestedSortableTestData treeViewTestData = TestDataSource;
+            NestedSortableTestData nestedSortableTestData = TestDataSource;
 
             // Reorder the test data, according to the serialized string that represents the new hierarchy
-            HierarchyDataSorter hierarchyDataSorter = new HierarchyDataSorter(treeViewTestData, "nestedSortableList", SerializedItemsHiddenField.Value);
+            HierarchyDataSorter hierarchyDataSorter = new HierarchyDataSorter(nestedSortableTestData, "nestedSortableList", SerializedItemsHiddenField.Value);
             hierarchyDataSorter.ReOrderHierarchyData();
 
             // Save the test data back to view state
-            TestDataSource = treeViewTestData;
+            TestDataSource = nestedSortableTestData;
             SerializedItemsHiddenField.Value = string.Empty;
 
             DataBindList();

@@ -128,10 +128,10 @@ namespace Samples
                     fruitData.Add(appleData);
                     fruitData.Add(pearsData);
                     fruitData.Add(orangesData);
-                    NestedSortableTestData thaiApplesData = new NestedSortableTestData("Granny Smith", "A tangy green apple");
-                    NestedSortableTestData britishApplesData = new NestedSortableTestData("Goldern Delicious", "A crisp red apple");
-                    appleData.Add(thaiApplesData);
-                    appleData.Add(britishApplesData);
+                    NestedSortableTestData grannySmithData = new NestedSortableTestData("Granny Smith", "A tangy green apple");
+                    NestedSortableTestData goldenDeliciousData = new NestedSortableTestData("Goldern Delicious", "A crisp red apple");
+                    appleData.Add(grannySmithData);
+                    appleData.Add(goldenDeliciousData);
                     data.Add(fruitData);
                     data.Add(new NestedSortableTestData("Crisps", "Just plain ready salted"));
 

@@ -138,10 +138,10 @@ namespace Samples
                     fruitData.Add(appleData);
                     fruitData.Add(pearsData);
                     fruitData.Add(orangesData);
-                    SimpleMenuTestData thaiApplesData = new SimpleMenuTestData("Granny Smith", "A tangy green apple");
-                    SimpleMenuTestData britishApplesData = new SimpleMenuTestData("Goldern Delicious", "A crisp red apple");
-                    appleData.Add(thaiApplesData);
-                    appleData.Add(britishApplesData);
+                    SimpleMenuTestData grannySmithData = new SimpleMenuTestData("Granny Smith", "A tangy green apple");
+                    SimpleMenuTestData goldenDeliciousData = new SimpleMenuTestData("Goldern Delicious", "A crisp red apple");
+                    appleData.Add(grannySmithData);
+                    appleData.Add(goldenDeliciousData);
                     _testDataSource.Add(fruitData);
                     _testDataSource.Add(new SimpleMenuTestData("Crisps", "Just plain ready salted"));
                 }

@@ -75,10 +75,10 @@ namespace Samples
                     fruitData.Add(appleData);
                     fruitData.Add(pearsData);
                     fruitData.Add(orangesData);
-                    SimpleTestData thaiApplesData = new SimpleTestData("Granny Smith");
-                    SimpleTestData britishApplesData = new SimpleTestData("Goldern Delicious");
-                    appleData.Add(thaiApplesData);
-                    appleData.Add(britishApplesData);
+                    SimpleTestData grannySmithData = new SimpleTestData("Granny Smith");
+                    SimpleTestData goldenDeliciousData = new SimpleTestData("Goldern Delicious");
+                    appleData.Add(grannySmithData);
+                    appleData.Add(goldenDeliciousData);
                     _testDataSource.Add(fruitData);
 
                     // Crisps are an unhealthy option so they're separated off from the fresh fruit

@@ -185,10 +185,10 @@ namespace Samples
                     fruitData.Add(appleData);
                     fruitData.Add(pearsData);
                     fruitData.Add(orangesData);
-                    TreeViewTestData thaiApplesData = new TreeViewTestData("Granny Smith", "A tangy green apple", false);
-                    TreeViewTestData britishApplesData = new TreeViewTestData("Goldern Delicious", "A crisp red apple", true);
-                    appleData.Add(thaiApplesData);
-                    appleData.Add(britishApplesData);
+                    TreeViewTestData grannySmithData = new TreeViewTestData("Granny Smith", "A tangy green apple", false);
+                    TreeViewTestData goldenDeliciousData = new TreeViewTestData("Goldern Delicious", "A crisp red apple", true);
+                    appleData.Add(grannySmithData);
+                    appleData.Add(goldenDeliciousData);
                     _testDataSource.Add(fruitData);
 
                     // Crisps are an unhealthy option so they're separated off from the fresh fruit

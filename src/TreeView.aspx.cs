@@ -133,7 +133,7 @@ namespace Samples
             while (e.MoveNext())
             {
                 TreeViewTestData item = (TreeViewTestData)e.Current;
-                sb.Append((item.Expanded ? "e" : "c"));
+                sb.Append(item.Expanded ? "e" : "c");
                 if (item.HasChildren)
                 {
                     BuildExpandCollapseStates(item, sb);

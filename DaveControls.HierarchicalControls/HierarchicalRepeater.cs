@@ -52,9 +52,10 @@ namespace DaveControls.HierarchicalControls
             // The number of children of the root and of each item, in document order
             List<int> childCounts = new List<int>();
             CountChildren(DataSource, childCounts);
-            ViewState["ChildCounts"] = childCounts.ToArray();
+            int[] childCountArray = childCounts.ToArray();
+            ViewState["ChildCounts"] = childCountArray;
 
-            CreateItems((int[])ViewState["ChildCounts"], DataSource);
+            CreateItems(childCountArray, DataSource);
             ChildControlsCreated = true;
             base.DataBind();
         }
